@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// This loads an asset from a path as the requested type.
+/// </summary>
+public delegate UnityEngine.Object AssetLoaderDelegate(string path, Type type);

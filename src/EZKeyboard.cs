@@ -1,0 +1,5 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public delegate void EZKeyboardCommitDelegate(IKeyFocusable control);

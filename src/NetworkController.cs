@@ -1,0 +1,125 @@
+using UnityEngine;
+using System;
+using System.Text;
+
+public class NetworkController : MonoBehaviour {
+  public static NetworkController Instance;
+  public NetworkController() {
+  }
+  
+	void Awake() {
+	  name = GetType().ToString();
+		Instance = this;
+	}
+	
+  public void SendServerBytes()
+  {     
+    Vector3 va = GameController.Instance._StrikerHomeTransform.position;
+      
+    // The packet is nine floats: the home striker, the visitor striker and the puck, each as x, y,
+    // z.
+    Byte[] byteArray = new Byte[(sizeof(float) * 3) * 3];
+    
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.x), 0, byteArray, 0, sizeof(float));
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.y), 0, byteArray, sizeof(float), sizeof(float));
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.z), 0, byteArray, sizeof(float)*2, sizeof(float));
+    
+    va = GameController.Instance._StrikerVisitorTransform.position;
+    
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.x), 0, byteArray, sizeof(float)*3, sizeof(float));
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.y), 0, byteArray, sizeof(float)*4, sizeof(float));
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.z), 0, byteArray, sizeof(float)*5, sizeof(float));
+    
+    va = GameController.Instance._PuckTransform.position;
+    
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.x), 0, byteArray, sizeof(float)*6, sizeof(float));
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.y), 0, byteArray, sizeof(float)*7, sizeof(float));
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.z), 0, byteArray, sizeof(float)*8, sizeof(float));
+    
+		print("SendServerBytes" + Time.realtimeSinceStartup);
+	}
+
+	
+	public static void RecievedServerBytes(byte[] bytes)
+  {        
+    // The receiver mirrors x and z, so the other device sees the table from the opposite end.
+    Vector3 va = new Vector3();
+    
+    va.x = BitConverter.ToSingle(bytes, 0);
+    va.x *= -1;
+    va.y = BitConverter.ToSingle(bytes, sizeof(float));
+    va.z = BitConverter.ToSingle(bytes, sizeof(float) * 2);
+    va.z *= -1;
+    // The sender's home striker becomes the local visitor, and the sender's visitor becomes the
+    // local home.
+    GameController.Instance._StrikerVisitorTransform.position = va;
+    
+    va.x = BitConverter.ToSingle(bytes, sizeof(float) * 3);
+    va.x *= -1;
+    va.y = BitConverter.ToSingle(bytes, sizeof(float) * 4);
+    va.z = BitConverter.ToSingle(bytes, sizeof(float) * 5);
+    va.z *= -1;
+    GameController.Instance._StrikerHomeTransform.position = va;
+    
+    va.x = BitConverter.ToSingle(bytes, sizeof(float) * 6);
+    va.x *= -1;
+    va.y = BitConverter.ToSingle(bytes, sizeof(float) * 7);
+    va.z = BitConverter.ToSingle(bytes, sizeof(float) * 8);
+    va.z *= -1;
+    GameController.Instance._PuckTransform.position = va;
+  
+		print("RecievedServerBytes " + Time.realtimeSinceStartup);
+  }
+	
+  public void SendClientBytes(Vector3 touch)
+  {     
+    Vector3 va = touch;
+      
+    // The packet is three floats holding the touch point as x, y, z.
+    Byte[] byteArray = new Byte[(sizeof(float) * 3)];
+    
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.x), 0, byteArray, 0, sizeof(float));
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.y), 0, byteArray, sizeof(float), sizeof(float));
+    System.Buffer.BlockCopy(BitConverter.GetBytes(va.z), 0, byteArray, sizeof(float)*2, sizeof(float));
+        			
+		print("SendClientBytes" + Time.realtimeSinceStartup);
+	}
+	
+	public static void RecievedClientBytes(byte[] bytes)
+  {
+    Vector3 va = new Vector3();
+    
+    // The bytes must hold at least 12; BitConverter throws if the array is shorter.
+    va.x = BitConverter.ToSingle(bytes, 0);
+    va.x *= -1;
+    va.y = BitConverter.ToSingle(bytes, sizeof(float));
+    va.z = BitConverter.ToSingle(bytes, sizeof(float) * 2);
+    va.z *= -1;
+    
+    // The touch is mirrored like the server data so that it lines up with this side's table.
+    GameController.Instance._ClientTouch = va;
+		print("RecievedClientBytes");
+  }
+  
+	public void SendName(string name)
+	{
+    Byte[] byteArray = Encoding.UTF8.GetBytes(name);
+	}
+	
+	public static void RecievedName(byte[] bytes)
+	{
+    string name = Encoding.UTF8.GetString(bytes);
+	}
+	
+	
+	public void SendServerInt(int number)
+	{
+    Byte[] byteArray = new Byte[sizeof(int)];
+    
+    System.Buffer.BlockCopy(BitConverter.GetBytes(number), 0, byteArray, 0, sizeof(int));
+	}
+	
+	public static void RecievedServerInt(byte[] bytes)
+	{    
+	}
+}
