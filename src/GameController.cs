@@ -270,6 +270,7 @@ public class GameController : MonoBehaviour {
   }
   
   void Multiplayer() {
+    StartCoroutine(StartGame(false));
   }
   
   void SoundOn() {

@@ -84,6 +84,15 @@ public class GameTests {
   }
 
   [Fact]
+  public void MultiplayerFingersSteerBothStrikersWithNoAI() {
+    Do("press Multiplayer", "wait 4.1", "touch 340 100 140 700", "wait 1");
+    Assert.True(Near(scene.Game._StrikerHomeTransform.position, 10, -30, 0.1f));
+    Assert.True(Near(scene.Game._StrikerVisitorTransform.position, -10, 30, 0.1f));
+    Do("lift", "puck -10 25 0 0", "wait 1");
+    Assert.True(Near(scene.Game._StrikerVisitorTransform.position, -10, 30, 0.1f));
+  }
+
+  [Fact]
   public void GoalScoresResetsPuckAndStrikerAndHoldsAIAfterHomeGoal() {
     Do("press SinglePlayerEasy", "wait 4.1", "puck 5 30 0 10", "wait 0.5", "goal home");
     Assert.Contains("score 01-00", scene.Status());
