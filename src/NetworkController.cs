@@ -36,6 +36,7 @@ public class NetworkController : MonoBehaviour {
     System.Buffer.BlockCopy(BitConverter.GetBytes(va.y), 0, byteArray, sizeof(float)*7, sizeof(float));
     System.Buffer.BlockCopy(BitConverter.GetBytes(va.z), 0, byteArray, sizeof(float)*8, sizeof(float));
     
+    DeviceLink.SendServerBytes(byteArray);
 		print("SendServerBytes" + Time.realtimeSinceStartup);
 	}
 
@@ -82,6 +83,7 @@ public class NetworkController : MonoBehaviour {
     System.Buffer.BlockCopy(BitConverter.GetBytes(va.y), 0, byteArray, sizeof(float), sizeof(float));
     System.Buffer.BlockCopy(BitConverter.GetBytes(va.z), 0, byteArray, sizeof(float)*2, sizeof(float));
         			
+    DeviceLink.SendClientBytes(byteArray);
 		print("SendClientBytes" + Time.realtimeSinceStartup);
 	}
 	
@@ -104,6 +106,7 @@ public class NetworkController : MonoBehaviour {
 	public void SendName(string name)
 	{
     Byte[] byteArray = Encoding.UTF8.GetBytes(name);
+    DeviceLink.SendName(byteArray);
 	}
 	
 	public static void RecievedName(byte[] bytes)
@@ -117,6 +120,7 @@ public class NetworkController : MonoBehaviour {
     Byte[] byteArray = new Byte[sizeof(int)];
     
     System.Buffer.BlockCopy(BitConverter.GetBytes(number), 0, byteArray, 0, sizeof(int));
+    DeviceLink.SendServerInt(byteArray);
 	}
 	
 	public static void RecievedServerInt(byte[] bytes)

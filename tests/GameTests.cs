@@ -156,4 +156,17 @@ public class GameTests {
     Do("press SinglePlayerEasy", "hit", "wait 0.4", "hit", "wait 0.12", "hit", "hit", "wait 0.1", "hit", "wait 0.12", "hit");
     Assert.Equal(2, Regex.Matches(output.ToString(), "sound: Puck").Count);
   }
+
+  [Fact]
+  public void ServerBytesArriveSwappedAndMirroredAndClientTouchMirrored() {
+    scene.Game._StrikerHomeTransform.position = new Vector3(1, 24, -20);
+    scene.Game._StrikerVisitorTransform.position = new Vector3(2, 24, 20);
+    scene.Game._PuckTransform.position = new Vector3(3, 24, 5);
+    scene.Game._NetworkController.SendServerBytes();
+    Assert.Equal(new Vector3(-2, 24, -20), scene.Game._StrikerHomeTransform.position);
+    Assert.Equal(new Vector3(-1, 24, 20), scene.Game._StrikerVisitorTransform.position);
+    Assert.Equal(new Vector3(-3, 24, -5), scene.Game._PuckTransform.position);
+    scene.Game._NetworkController.SendClientBytes(new Vector3(4, 24, 6));
+    Assert.Equal(new Vector3(-4, 24, -6), scene.Game._ClientTouch);
+  }
 }
