@@ -147,13 +147,16 @@ public class GameController : MonoBehaviour {
       if (Input.touchCount > 0) {              
         foreach (Touch touch in Input.touches) {
           if (touch.phase == TouchPhase.Began) {
-            // The screen is split by half of Screen.width compared against the touch's y, so a new
-            // touch is assigned to the visitor or the home striker by which half it starts in.
-            if (touch.position.y > _ScreenWidth) {
+            // The screen is split by half of Screen.height compared against the touch's y, so a new
+            // touch is assigned to the visitor or the home striker by which half it starts in, and
+            // the other side lets go of that finger.
+            if (touch.position.y > Screen.height / 2) {
               _VisitorTouch = touch;
+              if (_HomeTouch.fingerId == touch.fingerId) _HomeTouch.fingerId = -1;
             }
             else {
               _HomeTouch = touch;
+              if (_VisitorTouch.fingerId == touch.fingerId) _VisitorTouch.fingerId = -1;
             }
           }
           else if (touch.phase == TouchPhase.Moved) {
@@ -231,6 +234,8 @@ public class GameController : MonoBehaviour {
     _ShouldUpdate = false;
     _ShouldUpdateAI = false;
     Time.timeScale = 1;        
+    // A match started from the pause menu stops the AI of the match it replaces.
+    StopCoroutine("UpdateAI");
     if (isSinglePlayer) {
       _IsSinglePlayer = true;
       // The AI is started by its string name so that GameOver can stop it with StopCoroutine of

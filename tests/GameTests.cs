@@ -85,10 +85,19 @@ public class GameTests {
 
   [Fact]
   public void MultiplayerFingersSteerBothStrikersWithNoAI() {
-    Do("press Multiplayer", "wait 4.1", "touch 340 100 140 700", "wait 1");
+    Do("press SinglePlayerEasy", "wait 4.1", "press Menu", "press Multiplayer", "wait 4.1", "touch 340 100 140 700", "wait 1");
     Assert.True(Near(scene.Game._StrikerHomeTransform.position, 10, -30, 0.1f));
     Assert.True(Near(scene.Game._StrikerVisitorTransform.position, -10, 30, 0.1f));
-    Do("lift", "puck -10 25 0 0", "wait 1");
+    // A finger steers the side it starts on, whichever side finger 0 had before.
+    Do("lift", "touch 100 600 340 300", "wait 1");
+    Assert.True(Near(scene.Game._StrikerHomeTransform.position, 10, -10, 0.1f));
+    Assert.True(Near(scene.Game._StrikerVisitorTransform.position, -14, 20, 0.1f));
+    Do("lift", "touch 340 100", "puck -10 25 0 0", "wait 1");
+    Assert.True(Near(scene.Game._StrikerVisitorTransform.position, -14, 20, 0.1f));
+    Do("lift", "touch 140 700", "wait 1");
+    Assert.True(Near(scene.Game._StrikerHomeTransform.position, 10, -30, 0.1f));
+    Assert.True(Near(scene.Game._StrikerVisitorTransform.position, -10, 30, 0.1f));
+    Do("lift", "touch 340 100", "wait 0.02", "touch 340 100 340 200", "wait 1");
     Assert.True(Near(scene.Game._StrikerVisitorTransform.position, -10, 30, 0.1f));
   }
 
