@@ -5,7 +5,7 @@ public interface ISpriteAggregator {
   /// This packs the source textures using the supplied delegates to resolve GUIDs and paths, and
   /// then SpriteFrames describes the packed result.
   /// </summary>
-  void Aggregate(GUIDFromPathDelegate guid2Path, AssetLoaderDelegate load, GUIDFromPathDelegate path2Guid);
+  void Aggregate(GUIDFromPathDelegate guid2Path, LoadAssetDelegate load, GUIDFromPathDelegate path2Guid);
   Texture2D[] SourceTextures { get; }
   CSpriteFrame[] SpriteFrames { get; }
 
